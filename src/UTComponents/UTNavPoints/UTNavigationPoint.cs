@@ -1,0 +1,110 @@
+using System;
+using System.Collections.Generic;
+
+namespace UT2004MapsGenerator.UTComponents.UTNavPoints
+{
+    /// <summary>
+    /// Holds the forced and proscripted path lists. Refresh exposes them as the forcedPaths and
+    /// proscriptedPaths arrays.
+    /// </summary>
+    internal abstract class UTNavigationPoint : UTPlacableObject
+    {
+        /// <summary>
+        /// Holds only a target point name for a template array entry. It has no template of its
+        /// own, so reading TemplateFileName throws.
+        /// </summary>
+        private class Path : UTObject
+        {
+            private System.String navPointName;
+            public System.String NavPointName
+            {
+                get
+                {
+                    return navPointName;
+                }
+
+                set
+                {
+                    navPointName = value;
+                }
+            }
+
+            public override System.String TemplateFileName
+            {
+                get
+                {
+                    throw new NotSupportedException();
+                }
+            }
+
+            public Path(System.String navPointName)
+            {
+                this.navPointName = navPointName;
+            }
+
+            protected Path(UTNavigationPoint.Path original)
+                : base(original)
+            {
+                navPointName = original.navPointName;
+            }
+
+            public override void Refresh()
+            {
+                base.Refresh();
+                variables["navPointName"] = navPointName;
+            }
+
+            public override object Clone()
+            {
+                return new UTNavigationPoint.Path(this);
+            }
+        }
+
+        private System.Collections.Generic.List<UTObject> forcedPaths;
+        private System.Collections.Generic.List<UTObject> proscriptedPaths;
+
+        public UTNavigationPoint()
+            : base()
+        {
+            forcedPaths = new List<UTObject>();
+            proscriptedPaths = new List<UTObject>();
+        }
+        /// <summary>
+        /// Clones every path so the copy's lists are independent of the original. Each element is
+        /// cast to Path, so only Path entries may be stored.
+        /// </summary>
+        protected UTNavigationPoint(UTNavigationPoint original)
+            : base(original)
+        {
+            forcedPaths = new List<UTObject>();
+            for (int i = 0; i < original.forcedPaths.Count; i++)
+            {
+                forcedPaths.Add((UTObject)((UTNavigationPoint.Path)original.forcedPaths[i]).Clone());
+            }
+
+            proscriptedPaths = new List<UTObject>();
+            for (int i = 0; i < original.proscriptedPaths.Count; i++)
+            {
+                proscriptedPaths.Add((UTObject)((UTNavigationPoint.Path)original.proscriptedPaths[i]).Clone());
+            }
+        }
+        /// <summary>
+        /// Stores the live lists. Paths added after this call still show up without another
+        /// Refresh.
+        /// </summary>
+        public override void Refresh()
+        {
+            base.Refresh();
+            arrays["forcedPaths"] = forcedPaths;
+            arrays["proscriptedPaths"] = proscriptedPaths;
+        }
+        public void AddForcedPath(System.String navPointName)
+        {
+            forcedPaths.Add(new UTNavigationPoint.Path(navPointName));
+        }
+        public void AddProscriptedPath(System.String navPointName)
+        {
+            proscriptedPaths.Add(new UTNavigationPoint.Path(navPointName));
+        }
+    }
+}
