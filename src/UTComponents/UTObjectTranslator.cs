@@ -20,13 +20,14 @@ namespace UT2004MapsGenerator.UTComponents
         public void TranslateObject(UTObject utObject, StreamWriter outputFile)
         {
             // The template path is relative, so it resolves against the process working directory.
+            // Templates are named with either separator; '/' is opened on every system.
             string fileName = utObject.TemplateFileName;
             StreamReader inputFile;
             try
             {
                 // Any open failure is rethrown as a UTException naming the file, which replaces
                 // the original exception details.
-                inputFile = new StreamReader(fileName);
+                inputFile = new StreamReader(fileName.Replace('\\', '/'));
             }
             catch (Exception)
             {
