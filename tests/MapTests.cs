@@ -39,6 +39,17 @@ namespace UT2004MapsGenerator.Tests
             Assert.Equal(tags.Count, map.OfClass("LiftCenter").Count());
             Assert.Equal(3, map.OfClass("PlayerStart").Count());
             Assert.NotEmpty(map.OfClass("PathNode"));
+            assertShippedItems(map);
+        }
+
+        /// <summary>
+        /// The shipped UT2004MapsGenerator.ini places a weapon, its ammo and health.
+        /// </summary>
+        static void assertShippedItems(T3DMap map)
+        {
+            Assert.Single(map.OfClass("xWeaponBase"));
+            Assert.Single(map.OfClass("FlakAmmoPickup"));
+            Assert.NotEmpty(map.OfClass("MiniHealthPack"));
         }
 
         [Fact]
@@ -50,6 +61,7 @@ namespace UT2004MapsGenerator.Tests
                 map.OfClass("FluidSurfaceInfo").Single().Properties["Skins(0)"]);
             Assert.Contains(map.OfClass("Brush"), b => b.Properties["CsgOper"] == "CSG_Add");
             Assert.Equal(3, map.OfClass("PlayerStart").Count());
+            assertShippedItems(map);
         }
 
         [Fact]
