@@ -1,5 +1,7 @@
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace UT2004MapsGenerator.Tests
@@ -23,6 +25,14 @@ namespace UT2004MapsGenerator.Tests
             return map;
         }
 
+        /// <summary>
+        /// One axis of a vector value such as (X=8,Y=8,Z=0).
+        /// </summary>
+        static double axis(string vector, string name)
+        {
+            return double.Parse(Regex.Match(vector, name + "=([-0-9.]+)").Groups[1].Value, CultureInfo.InvariantCulture);
+        }
+
         [Fact]
         public void MazeHoldsFloorsWallsLightsLiftsAndStarts()
         {
@@ -37,6 +47,15 @@ namespace UT2004MapsGenerator.Tests
             Assert.NotEmpty(tags);
             Assert.All(map.OfClass("LiftCenter"), c => Assert.Contains(c.Properties["LiftTag"], tags));
             Assert.Equal(tags.Count, map.OfClass("LiftCenter").Count());
+            // each lift exit names the key at which its mover stands level with it
+            Assert.NotEmpty(map.OfClass("LiftExit"));
+            foreach (T3DMap.Actor exit in map.OfClass("LiftExit"))
+            {
+                T3DMap.Actor center = map.OfClass("LiftCenter").Single(c => c.Properties["LiftTag"] == exit.Properties["LiftTag"]);
+                T3DMap.Actor mover = map.OfClass("Mover").Single(m => m.Properties["Tag"] == exit.Properties["LiftTag"]);
+                string key = mover.Properties["KeyPos(" + exit.Properties["SuggestedKeyFrame"] + ")"];
+                Assert.Equal(axis(exit.Properties["Location"], "Z") - axis(center.Properties["Location"], "Z"), axis(key, "Z"));
+            }
             Assert.Equal(3, map.OfClass("PlayerStart").Count());
             Assert.NotEmpty(map.OfClass("PathNode"));
             assertShippedItems(map);
@@ -53,15 +72,26 @@ namespace UT2004MapsGenerator.Tests
         }
 
         [Fact]
-        public void LavaHoldsLavaBlocksAndStarts()
+        public void EachLavaMapHoldsLavaBlocksJumpSpotsAndStarts()
         {
-            T3DMap map = generateOne("lava", "DM-lava.t3d");
+            string dir = generate("-map", "lava", "-n", "2");
+            foreach (string fileName in new[] { "DM-lava-1.t3d", "DM-lava-2.t3d" })
+            {
+                T3DMap map = new T3DMap(Path.Combine(dir, fileName));
+                map.AssertWhole();
 
-            Assert.Equal("TexOscillator'SC_Volcano_T.Lava.TexOscillator1'",
-                map.OfClass("FluidSurfaceInfo").Single().Properties["Skins(0)"]);
-            Assert.Contains(map.OfClass("Brush"), b => b.Properties["CsgOper"] == "CSG_Add");
-            Assert.Equal(3, map.OfClass("PlayerStart").Count());
-            assertShippedItems(map);
+                Assert.Equal("TexOscillator'SC_Volcano_T.Lava.TexOscillator1'",
+                    map.OfClass("FluidSurfaceInfo").Single().Properties["Skins(0)"]);
+                Assert.Single(map.OfClass("LavaVolume"));
+                var blocks = map.OfClass("Brush").Where(b => b.Properties["CsgOper"] == "CSG_Add")
+                    .Select(b => (axis(b.Properties["Location"], "X"), axis(b.Properties["Location"], "Y")));
+                var jumpSpots = map.OfClass("JumpSpot")
+                    .Select(j => (axis(j.Properties["Location"], "X"), axis(j.Properties["Location"], "Y")));
+                Assert.NotEmpty(blocks);
+                Assert.Equal(blocks.OrderBy(b => b), jumpSpots.OrderBy(j => j));
+                Assert.Equal(3, map.OfClass("PlayerStart").Count());
+                assertShippedItems(map);
+            }
         }
 
         [Fact]
@@ -75,6 +105,7 @@ namespace UT2004MapsGenerator.Tests
             Assert.Equal(new[] { "0", "1" },
                 map.OfClass("PlayerStart").Select(s => s.Properties["TeamNumber"]).OrderBy(t => t));
             Assert.Equal(4, map.OfClass("HealthCharger").Count());
+            Assert.Equal("8", map.OfClass("WaterVolume").Single().Properties["DamagePerSec"]);
         }
     }
 }

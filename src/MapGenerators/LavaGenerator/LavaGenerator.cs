@@ -103,6 +103,7 @@ namespace UT2004MapsGenerator.MapGenerators.LavaGenerator
 
             generateBlockPositions();
             generateBlocks();
+            generateJumpSpots();
             generatePlayerStarts();
             generateInventory(inventory);
             generatePathNodes();
@@ -205,6 +206,7 @@ namespace UT2004MapsGenerator.MapGenerators.LavaGenerator
         /// </summary>
         private void generateBlockPositions()
         {
+            blocks.Clear();
             for (int i = 0; i < 50; i++)
             {
                 Position newPos = new Position();

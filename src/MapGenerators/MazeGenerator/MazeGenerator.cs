@@ -399,7 +399,7 @@ namespace UT2004MapsGenerator.MapGenerators.MazeGenerator
 
             for (int i = 0; i < freeCells.Count; ++i)
             {
-                int j = rnd.Next(i, freeCells.Count-1);
+                int j = rnd.Next(i, freeCells.Count);
                 Position temp = freeCells[i];
                 freeCells[i] = freeCells[j];
                 freeCells[j] = temp;
@@ -627,7 +627,7 @@ namespace UT2004MapsGenerator.MapGenerators.MazeGenerator
                                     if (!isWall[x, y, z+up, dir])
                                     {
                                         UTLiftExit liftExit = new UTLiftExit(mover);
-                                        liftExit.SuggestedKeyFrame = 1;
+                                        liftExit.SuggestedKeyFrame = up;
 
                                         liftExit.X = liftCenter.X + dx[dir] * cellBreadth*3/4;
                                         liftExit.Y = liftCenter.Y + dy[dir] * cellWidth*3/4;

@@ -23,6 +23,10 @@ namespace UT2004MapsGenerator.UTComponents.UTVolumes
             distanceFogStart = 4;
             distanceFogEnd = 300;
         }
+        protected UTLavaVolume(UTLavaVolume original)
+            : base(original)
+        {
+        }
 
 
         public override System.String TemplateFileName
@@ -31,6 +35,12 @@ namespace UT2004MapsGenerator.UTComponents.UTVolumes
             {
                 return @"UTTemplates\UTVolumes\LavaVolumeTemplate.txt";
             }
+        }
+
+
+        public override System.Object Clone()
+        {
+            return new UTLavaVolume(this);
         }
     }
 }

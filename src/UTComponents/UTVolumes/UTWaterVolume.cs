@@ -28,5 +28,15 @@ namespace UT2004MapsGenerator.UTComponents.UTVolumes
             DistanceFogEnd = 2000;
             DistanceFogStart = 8;
         }
+        protected UTWaterVolume(UTWaterVolume original)
+            : base(original)
+        {
+        }
+
+
+        public override System.Object Clone()
+        {
+            return new UTWaterVolume(this);
+        }
     }
 }
