@@ -18,11 +18,16 @@ namespace UT2004MapsGenerator.Tests
             return dir;
         }
 
-        static T3DMap generateOne(string mapType, string fileName)
+        static T3DMap readWhole(string dir, string fileName)
         {
-            T3DMap map = new T3DMap(Path.Combine(generate("-map", mapType), fileName));
+            T3DMap map = new T3DMap(Path.Combine(dir, fileName));
             map.AssertWhole();
             return map;
+        }
+
+        static T3DMap generateOne(string mapType, string fileName)
+        {
+            return readWhole(generate("-map", mapType), fileName);
         }
 
         /// <summary>
@@ -77,8 +82,7 @@ namespace UT2004MapsGenerator.Tests
             string dir = generate("-map", "lava", "-n", "2");
             foreach (string fileName in new[] { "DM-lava-1.t3d", "DM-lava-2.t3d" })
             {
-                T3DMap map = new T3DMap(Path.Combine(dir, fileName));
-                map.AssertWhole();
+                T3DMap map = readWhole(dir, fileName);
 
                 Assert.Equal("TexOscillator'SC_Volcano_T.Lava.TexOscillator1'",
                     map.OfClass("FluidSurfaceInfo").Single().Properties["Skins(0)"]);

@@ -15,7 +15,6 @@ namespace UT2004MapsGenerator.Tests
         public class Actor
         {
             public string Class;
-            public string Name;
             public Dictionary<string, string> Properties = new Dictionary<string, string>();
         }
 
@@ -31,11 +30,7 @@ namespace UT2004MapsGenerator.Tests
                 if (line.StartsWith("Begin Actor "))
                 {
                     actor = new Actor();
-                    foreach (string part in line.Split(' ').Skip(2))
-                    {
-                        if (part.StartsWith("Class=")) actor.Class = part.Substring(6);
-                        if (part.StartsWith("Name=")) actor.Name = part.Substring(5);
-                    }
+                    actor.Class = line.Split(' ').Single(part => part.StartsWith("Class=")).Substring(6);
                     Actors.Add(actor);
                 }
                 else if (actor != null && line.StartsWith("    ") && line[4] != ' ' && line.Contains('='))
