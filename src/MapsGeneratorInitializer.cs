@@ -107,7 +107,6 @@ namespace UT2004MapsGenerator
             String variable, value;
 
             int line = 0;
-            // The reader is never closed in this method.
             StreamReader sr;
             try
             {
@@ -118,6 +117,7 @@ namespace UT2004MapsGenerator
                 return;
             }
 
+            using (sr)
             while (!sr.EndOfStream)
             {
                 line++;

@@ -66,6 +66,29 @@ namespace UT2004MapsGenerator.Tests
             assertShippedItems(map);
         }
 
+        [Fact]
+        public void MazeStartsDoNotAlwaysTakeTheLastFreeCell()
+        {
+            // Every free cell gets a start, an item or a path node, starts first, from the end of
+            // the shuffled cells; an unshuffled last cell would hold a start in every map.
+            string dir = generate("-map", "maze", "-n", "3");
+            int startsInLastCell = 0;
+            foreach (string fileName in new[] { "DM-maze-1.t3d", "DM-maze-2.t3d", "DM-maze-3.t3d" })
+            {
+                T3DMap map = readWhole(dir, fileName);
+                var starts = map.OfClass("PlayerStart").Select(cell);
+                if (starts.Contains(starts.Concat(map.OfClass("PathNode").Select(cell)).Max()))
+                    startsInLastCell++;
+            }
+            Assert.True(startsInLastCell < 3);
+        }
+
+        static (double, double, double) cell(T3DMap.Actor actor)
+        {
+            string location = actor.Properties["Location"];
+            return (axis(location, "X"), axis(location, "Y"), axis(location, "Z"));
+        }
+
         /// <summary>
         /// The shipped UT2004MapsGenerator.ini places a weapon, its ammo and health.
         /// </summary>

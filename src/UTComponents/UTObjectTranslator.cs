@@ -35,6 +35,7 @@ namespace UT2004MapsGenerator.UTComponents
             }
 
             int line_number = 0;
+            using (inputFile)
             while (!inputFile.EndOfStream)
             {
                 string line = inputFile.ReadLine();
@@ -96,8 +97,6 @@ namespace UT2004MapsGenerator.UTComponents
                     }
                 }
             }
-            // The reader is closed only on success. An exception thrown in the loop leaves it
-            // open.
             inputFile.Close();
         }
 

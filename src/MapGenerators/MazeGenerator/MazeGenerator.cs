@@ -459,9 +459,9 @@ namespace UT2004MapsGenerator.MapGenerators.MazeGenerator
             // one larger in x and y because a corner at x+1 or y+1 can be marked.
             bool[,,] isWallPoint = new bool[levelBreadth+1, levelWidth+1, levelHeight];
 
-            for (int x = 1; x < levelBreadth; ++x)
+            for (int x = 0; x < levelBreadth; ++x)
             {
-                for (int y = 1; y < levelWidth; ++y)
+                for (int y = 0; y < levelWidth; ++y)
                 {
                     for (int z = 0; z < levelHeight; ++z)
                     {

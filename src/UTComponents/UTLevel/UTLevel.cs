@@ -21,9 +21,7 @@ namespace UT2004MapsGenerator.UTComponents.UTLevel
         /// <param name="fileName">Name of file to save level into. Note: it includes also a path</param>
         public void SaveLevel(string fileName)
         {            
-            // The writer is not disposed when translation throws, so the file can stay open and
-            // partly written until the process exits.
-            StreamWriter outputFile = new StreamWriter(fileName);
+            using StreamWriter outputFile = new StreamWriter(fileName);
 
             outputFile.WriteLine("Begin Map");
             
