@@ -97,7 +97,6 @@ namespace UT2004MapsGenerator.UTComponents
                     }
                 }
             }
-            inputFile.Close();
         }
 
         /// <summary>

@@ -34,8 +34,6 @@ namespace UT2004MapsGenerator.UTComponents.UTLevel
             outputFile.WriteLine("End Surface");
 
             outputFile.WriteLine("End Map");
-
-            outputFile.Close();
         }
 
         public void AddUTObject(UTObject utObject)
