@@ -22,7 +22,7 @@ namespace UT2004MapsGenerator.MapGenerators.WaterGenerator
         private int levelHeight = 768;
         private int shaftLength = 256;
         private int corridorLength = 768;
-        private int islandBreadh = 512;
+        private int islandBreadth = 512;
         private int islandHeight = 32;
         private double damagePerSec = 8;
         private UTLight defaultLight = null;
@@ -58,8 +58,8 @@ namespace UT2004MapsGenerator.MapGenerators.WaterGenerator
             // The volume covers the whole footprint, including the shafts on the +Y side. With the
             // defaults the breadth is 3*768 + 2*512 + 2*512 = 4352 and the width is 512 + 512 +
             // 1024 = 2048.
-            levelPhysics.Breadth = 3 * corridorLength + 2 * levelWidth + 2 * islandBreadh;
-            levelPhysics.Width = levelWidth + 2 * shaftLength + 2 * islandBreadh;
+            levelPhysics.Breadth = 3 * corridorLength + 2 * levelWidth + 2 * islandBreadth;
+            levelPhysics.Width = levelWidth + 2 * shaftLength + 2 * islandBreadth;
             levelPhysics.Height = levelHeight;
             levelPhysics.NormalizePivot();
             // A negative priority lets the water volume, and any other overlapping volume, take
@@ -73,7 +73,7 @@ namespace UT2004MapsGenerator.MapGenerators.WaterGenerator
             UTCubeBrush wall = new UTCubeBrush(WaterLevelTextures.RoomTexture);
             // The main hall runs the full X length at Y 0..levelWidth. With the defaults its
             // breadth is 4352, the same as the physics volume.
-            wall.Breadth = 3 * corridorLength + 2 * islandBreadh + 2 * levelWidth;
+            wall.Breadth = 3 * corridorLength + 2 * islandBreadth + 2 * levelWidth;
             wall.Width = levelWidth;
             wall.Height = levelHeight;
             wall.NormalizePivot();
@@ -83,54 +83,54 @@ namespace UT2004MapsGenerator.MapGenerators.WaterGenerator
             UTCubeBrush verticalRoom = new UTCubeBrush(WaterLevelTextures.RoomTexture);
             verticalRoom.Breadth = levelWidth;
             // Each shaft room extends from the hall (Y = levelWidth) by shaftLength +
-            // islandBreadh, so the island threshold fits at its far end.
-            verticalRoom.Width = shaftLength + islandBreadh;
+            // islandBreadth, so the island threshold fits at its far end.
+            verticalRoom.Width = shaftLength + islandBreadth;
             verticalRoom.Height = levelHeight;
             verticalRoom.NormalizePivot();
             verticalRoom.CSGOper = UTCubeBrush.BrushCSGOper.CSG_Subtract;
             verticalRoom.Y = levelWidth;
-            verticalRoom.X = islandBreadh + corridorLength;
+            verticalRoom.X = islandBreadth + corridorLength;
             utLevel.AddUTObject(verticalRoom);
             // The same brush object is added twice, and renaming it before the second add keeps
             // the two emitted objects distinct. Only X changes, so the Y set above carries over.
             verticalRoom.GenerateNewName();
-            verticalRoom.X = islandBreadh + 2 * corridorLength + levelWidth;
+            verticalRoom.X = islandBreadth + 2 * corridorLength + levelWidth;
             utLevel.AddUTObject(verticalRoom);
 
             // These are the raised islands at both ends of the hall, islandHeight tall. The first
             // one keeps X at its default value.
-            UTCubeBrush spaceTreshold = new UTCubeBrush(WaterLevelTextures.WallTexture);
-            spaceTreshold.Breadth = islandBreadh;
-            spaceTreshold.Width = levelWidth;
-            spaceTreshold.Height = islandHeight;
-            spaceTreshold.NormalizePivot();
-            spaceTreshold.CSGOper = UTCubeBrush.BrushCSGOper.CSG_Add;
-            utLevel.AddUTObject(spaceTreshold);
-            spaceTreshold.GenerateNewName();
-            spaceTreshold.X = islandBreadh + 3 * corridorLength + 2 * levelWidth;
-            utLevel.AddUTObject(spaceTreshold);
+            UTCubeBrush spaceThreshold = new UTCubeBrush(WaterLevelTextures.WallTexture);
+            spaceThreshold.Breadth = islandBreadth;
+            spaceThreshold.Width = levelWidth;
+            spaceThreshold.Height = islandHeight;
+            spaceThreshold.NormalizePivot();
+            spaceThreshold.CSGOper = UTCubeBrush.BrushCSGOper.CSG_Add;
+            utLevel.AddUTObject(spaceThreshold);
+            spaceThreshold.GenerateNewName();
+            spaceThreshold.X = islandBreadth + 3 * corridorLength + 2 * levelWidth;
+            utLevel.AddUTObject(spaceThreshold);
             
-            UTCubeBrush verticalRoomTreshold = new UTCubeBrush(WaterLevelTextures.WallTexture);
-            verticalRoomTreshold.Breadth = levelWidth;
-            verticalRoomTreshold.Width = islandBreadh;
-            verticalRoomTreshold.Height = islandHeight;
-            verticalRoomTreshold.NormalizePivot();
+            UTCubeBrush verticalRoomThreshold = new UTCubeBrush(WaterLevelTextures.WallTexture);
+            verticalRoomThreshold.Breadth = levelWidth;
+            verticalRoomThreshold.Width = islandBreadth;
+            verticalRoomThreshold.Height = islandHeight;
+            verticalRoomThreshold.NormalizePivot();
             // The shaft-end islands start after the shaft's open stretch, at Y = levelWidth +
             // shaftLength = 768 by default.
-            verticalRoomTreshold.Y = levelWidth + shaftLength;
-            verticalRoomTreshold.CSGOper = UTCubeBrush.BrushCSGOper.CSG_Add;
-            verticalRoomTreshold.X = islandBreadh + corridorLength;
-            utLevel.AddUTObject(verticalRoomTreshold);
-            verticalRoomTreshold.GenerateNewName();
-            verticalRoomTreshold.X = islandBreadh + 2 * corridorLength + levelWidth;
-            utLevel.AddUTObject(verticalRoomTreshold);
+            verticalRoomThreshold.Y = levelWidth + shaftLength;
+            verticalRoomThreshold.CSGOper = UTCubeBrush.BrushCSGOper.CSG_Add;
+            verticalRoomThreshold.X = islandBreadth + corridorLength;
+            utLevel.AddUTObject(verticalRoomThreshold);
+            verticalRoomThreshold.GenerateNewName();
+            verticalRoomThreshold.X = islandBreadth + 2 * corridorLength + levelWidth;
+            utLevel.AddUTObject(verticalRoomThreshold);
         }
 
         private void generateWater()
         {
             UTWaterVolume water = new UTWaterVolume();
-            water.Breadth = 3 * corridorLength + 2 * levelWidth + 2 * islandBreadh;
-            water.Width = levelWidth + 2 * shaftLength + 2 * islandBreadh;
+            water.Breadth = 3 * corridorLength + 2 * levelWidth + 2 * islandBreadth;
+            water.Width = levelWidth + 2 * shaftLength + 2 * islandBreadth;
             // The water depth is three quarters of the island height (24 with the defaults), so
             // the island tops stay dry.
             water.Height = islandHeight * 3 / 4;
@@ -165,8 +165,8 @@ namespace UT2004MapsGenerator.MapGenerators.WaterGenerator
             // One ceiling light every 512 units along the hall centreline, from the red island
             // centre to the blue island centre inclusive. With the defaults that gives x = 256,
             // 768, …, 4352, which is 9 lights.
-            for (int x = islandBreadh / 2;
-                x <= islandBreadh + 3 * corridorLength + 2 * levelWidth + islandBreadh / 2; x += 512)
+            for (int x = islandBreadth / 2;
+                x <= islandBreadth + 3 * corridorLength + 2 * levelWidth + islandBreadth / 2; x += 512)
             {
                 light.GenerateNewName();
                 light.X = x;
@@ -175,17 +175,17 @@ namespace UT2004MapsGenerator.MapGenerators.WaterGenerator
             }
             // The shaft lights start 512 beyond the hall centre and stop at the shaft island's
             // centre. With the defaults only y = 768 qualifies, since the limit is 1024.
-            for (int y = levelWidth / 2 + 512; y <= levelWidth + shaftLength + islandBreadh / 2; y += 512)
+            for (int y = levelWidth / 2 + 512; y <= levelWidth + shaftLength + islandBreadth / 2; y += 512)
             {
                 light.GenerateNewName();
-                light.X = islandBreadh + corridorLength + levelWidth / 2;
+                light.X = islandBreadth + corridorLength + levelWidth / 2;
                 light.Y = y;
                 utLevel.AddUTObject(light);
             }
-            for (int y = levelWidth / 2 + 512; y <= levelWidth + shaftLength + islandBreadh / 2; y += 512)
+            for (int y = levelWidth / 2 + 512; y <= levelWidth + shaftLength + islandBreadth / 2; y += 512)
             {
                 light.GenerateNewName();
-                light.X = islandBreadh + 2 * corridorLength + 3 * levelWidth / 2;
+                light.X = islandBreadth + 2 * corridorLength + 3 * levelWidth / 2;
                 light.Y = y;
                 utLevel.AddUTObject(light);
             }
@@ -220,7 +220,7 @@ namespace UT2004MapsGenerator.MapGenerators.WaterGenerator
         {
             UTPlayerStart playerStart = new UTPlayerStart();
             playerStart.Name = "RedStart";
-            playerStart.X = islandBreadh / 2;
+            playerStart.X = islandBreadth / 2;
             playerStart.Y = levelWidth / 3;
             // Starts and bases sit 16 units above the island top, so they spawn above the brush
             // surface and not inside it.
@@ -231,7 +231,7 @@ namespace UT2004MapsGenerator.MapGenerators.WaterGenerator
             playerStart = new UTPlayerStart();
             playerStart.Name = "BlueStart";
             // This is the centre of the blue island: 3*768 + 2*512 + 256 = 3584 with the defaults.
-            playerStart.X = 3 * corridorLength + 2 * levelWidth + 3 * islandBreadh / 2;
+            playerStart.X = 3 * corridorLength + 2 * levelWidth + 3 * islandBreadth / 2;
             playerStart.Y = levelWidth / 3;
             playerStart.Z = islandHeight + 16;
             playerStart.TeamNumber = 1;
@@ -242,7 +242,7 @@ namespace UT2004MapsGenerator.MapGenerators.WaterGenerator
         {
             UTFlagBase flagBase = new UTFlagBase(UTFlagBase.TeamColor.Red);
             flagBase.Name = "RedFlagBase";
-            flagBase.X = islandBreadh / 2;
+            flagBase.X = islandBreadth / 2;
             // The flag base is placed at two thirds of the hall width, while the player start is
             // at one third, so the two do not overlap on the island.
             flagBase.Y = levelWidth * 2 / 3;
@@ -251,7 +251,7 @@ namespace UT2004MapsGenerator.MapGenerators.WaterGenerator
 
             flagBase = new UTFlagBase(UTFlagBase.TeamColor.Blue);
             flagBase.Name = "BlueFlagBase";
-            flagBase.X = 3 * corridorLength + 2 * levelWidth  + 3 * islandBreadh / 2;
+            flagBase.X = 3 * corridorLength + 2 * levelWidth  + 3 * islandBreadth / 2;
             flagBase.Y = levelWidth * 2 / 3;
             flagBase.Z = islandHeight + 16;
             utLevel.AddUTObject(flagBase);
@@ -267,8 +267,8 @@ namespace UT2004MapsGenerator.MapGenerators.WaterGenerator
                 // Lowering the pivot by half the height makes Z the charger's bottom, so it rests
                 // on the island surface.
                 healthCharger.PivotZ = -healthCharger.Height / 2;
-                healthCharger.X = islandBreadh + corridorLength + i*levelWidth / 4;
-                healthCharger.Y = levelWidth + shaftLength + islandBreadh/2;
+                healthCharger.X = islandBreadth + corridorLength + i*levelWidth / 4;
+                healthCharger.Y = levelWidth + shaftLength + islandBreadth/2;
                 healthCharger.Z = islandHeight;
                 utLevel.AddUTObject(healthCharger);
             }
@@ -276,8 +276,8 @@ namespace UT2004MapsGenerator.MapGenerators.WaterGenerator
             {
                 UTHealthCharger healthCharger = new UTHealthCharger();
                 healthCharger.PivotZ = -healthCharger.Height / 2;
-                healthCharger.X = islandBreadh + 2*corridorLength + levelWidth + i*levelWidth / 4;
-                healthCharger.Y = levelWidth + shaftLength + islandBreadh / 2;
+                healthCharger.X = islandBreadth + 2*corridorLength + levelWidth + i*levelWidth / 4;
+                healthCharger.Y = levelWidth + shaftLength + islandBreadth / 2;
                 healthCharger.Z = islandHeight;
                 utLevel.AddUTObject(healthCharger);
             }
@@ -289,24 +289,24 @@ namespace UT2004MapsGenerator.MapGenerators.WaterGenerator
             // Path nodes are placed every 512 units, and a node is only placed if another 512
             // still fits before the segment end. This leaves a gap before the next segment's first
             // node.
-            for (int x = islandBreadh / 2 + 512;
-                x + 512 <= islandBreadh + corridorLength + levelWidth/2; x += 512)
+            for (int x = islandBreadth / 2 + 512;
+                x + 512 <= islandBreadth + corridorLength + levelWidth/2; x += 512)
             {
                 pathNode.GenerateNewName();
                 pathNode.X = x;
                 pathNode.Y = levelWidth / 2;
                 utLevel.AddUTObject(pathNode);
             }
-            for (int x = islandBreadh + corridorLength + levelWidth / 2 + 512;
-                x + 512 <= islandBreadh + 2 * corridorLength + 3 * levelWidth / 2; x += 512)
+            for (int x = islandBreadth + corridorLength + levelWidth / 2 + 512;
+                x + 512 <= islandBreadth + 2 * corridorLength + 3 * levelWidth / 2; x += 512)
             {
                 pathNode.GenerateNewName();
                 pathNode.X = x;
                 pathNode.Y = levelWidth / 2;
                 utLevel.AddUTObject(pathNode);
             }
-            for (int x = islandBreadh + 2 * corridorLength + 3 * levelWidth / 2 + 512;
-                x + 512 <= 3 * corridorLength + 3 * islandBreadh/2 + 2 * levelWidth; x += 512)
+            for (int x = islandBreadth + 2 * corridorLength + 3 * levelWidth / 2 + 512;
+                x + 512 <= 3 * corridorLength + 3 * islandBreadth/2 + 2 * levelWidth; x += 512)
             {
                 pathNode.GenerateNewName();
                 pathNode.X = x;
@@ -316,18 +316,18 @@ namespace UT2004MapsGenerator.MapGenerators.WaterGenerator
             // The shaft nodes start at the hall centreline, so each shaft is linked to the hall
             // path.
             for (int y = levelWidth / 2;
-                y + 512 <= levelWidth + shaftLength + islandBreadh/2; y += 512)
+                y + 512 <= levelWidth + shaftLength + islandBreadth/2; y += 512)
             {
                 pathNode.GenerateNewName();
-                pathNode.X = islandBreadh + corridorLength + levelWidth/2;
+                pathNode.X = islandBreadth + corridorLength + levelWidth/2;
                 pathNode.Y = y;
                 utLevel.AddUTObject(pathNode);
             }
             for (int y = levelWidth / 2;
-                y + 512 <= levelWidth + shaftLength + islandBreadh/2; y += 512)
+                y + 512 <= levelWidth + shaftLength + islandBreadth/2; y += 512)
             {
                 pathNode.GenerateNewName();
-                pathNode.X = islandBreadh + 2 * corridorLength + 3 * levelWidth / 2;
+                pathNode.X = islandBreadth + 2 * corridorLength + 3 * levelWidth / 2;
                 pathNode.Y = y;
                 utLevel.AddUTObject(pathNode);
             }
