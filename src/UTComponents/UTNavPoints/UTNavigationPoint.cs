@@ -4,8 +4,8 @@ using System.Collections.Generic;
 namespace UT2004MapsGenerator.UTComponents.UTNavPoints
 {
     /// <summary>
-    /// Holds the forced and proscripted path lists. Refresh exposes them as the forcedPaths and
-    /// proscriptedPaths arrays.
+    /// Holds the forced and proscribed path lists. Refresh exposes them as the forcedPaths and
+    /// proscribedPaths arrays.
     /// </summary>
     internal abstract class UTNavigationPoint : UTPlacableObject
     {
@@ -42,7 +42,7 @@ namespace UT2004MapsGenerator.UTComponents.UTNavPoints
                 this.navPointName = navPointName;
             }
 
-            protected Path(UTNavigationPoint.Path original)
+            protected Path(Path original)
                 : base(original)
             {
                 navPointName = original.navPointName;
@@ -56,22 +56,21 @@ namespace UT2004MapsGenerator.UTComponents.UTNavPoints
 
             public override object Clone()
             {
-                return new UTNavigationPoint.Path(this);
+                return new Path(this);
             }
         }
 
         private System.Collections.Generic.List<UTObject> forcedPaths;
-        private System.Collections.Generic.List<UTObject> proscriptedPaths;
+        private System.Collections.Generic.List<UTObject> proscribedPaths;
 
         public UTNavigationPoint()
             : base()
         {
             forcedPaths = new List<UTObject>();
-            proscriptedPaths = new List<UTObject>();
+            proscribedPaths = new List<UTObject>();
         }
         /// <summary>
-        /// Clones every path so the copy's lists are independent of the original. Each element is
-        /// cast to Path, so only Path entries may be stored.
+        /// Clones every path so the copy's lists are independent of the original.
         /// </summary>
         protected UTNavigationPoint(UTNavigationPoint original)
             : base(original)
@@ -79,13 +78,13 @@ namespace UT2004MapsGenerator.UTComponents.UTNavPoints
             forcedPaths = new List<UTObject>();
             for (int i = 0; i < original.forcedPaths.Count; i++)
             {
-                forcedPaths.Add((UTObject)((UTNavigationPoint.Path)original.forcedPaths[i]).Clone());
+                forcedPaths.Add((UTObject)original.forcedPaths[i].Clone());
             }
 
-            proscriptedPaths = new List<UTObject>();
-            for (int i = 0; i < original.proscriptedPaths.Count; i++)
+            proscribedPaths = new List<UTObject>();
+            for (int i = 0; i < original.proscribedPaths.Count; i++)
             {
-                proscriptedPaths.Add((UTObject)((UTNavigationPoint.Path)original.proscriptedPaths[i]).Clone());
+                proscribedPaths.Add((UTObject)original.proscribedPaths[i].Clone());
             }
         }
         /// <summary>
@@ -96,15 +95,15 @@ namespace UT2004MapsGenerator.UTComponents.UTNavPoints
         {
             base.Refresh();
             arrays["forcedPaths"] = forcedPaths;
-            arrays["proscriptedPaths"] = proscriptedPaths;
+            arrays["proscribedPaths"] = proscribedPaths;
         }
         public void AddForcedPath(System.String navPointName)
         {
-            forcedPaths.Add(new UTNavigationPoint.Path(navPointName));
+            forcedPaths.Add(new Path(navPointName));
         }
-        public void AddProscriptedPath(System.String navPointName)
+        public void AddProscribedPath(System.String navPointName)
         {
-            proscriptedPaths.Add(new UTNavigationPoint.Path(navPointName));
+            proscribedPaths.Add(new Path(navPointName));
         }
     }
 }
