@@ -216,14 +216,14 @@ namespace UT2004MapsGenerator.MapGenerators.LavaGenerator
                 newPos.x = rnd.Next(levelBreadth - blockBreadth) + blockBreadth / 2;
                 newPos.y = rnd.Next(levelWidth - blockWidth) + blockWidth / 2;
 
-                bool position = true;
-                for (int j = 0; j < blocks.Count && position != false; j++)
+                bool fits = true;
+                for (int j = 0; j < blocks.Count && fits; j++)
                 {
                     if (countDistance(newPos, blocks[j]) < minimumDistance)
-                        position = false;
+                        fits = false;
                 }
 
-                if (position)
+                if (fits)
                 {
                     blocks.Add(newPos);
                     // Every block starts out free and is later handed out to a player start, an
