@@ -45,12 +45,12 @@ namespace UT2004MapsGenerator.UTComponents.UTLevel
 
         private void saveUTObjects(StreamWriter outputFile)
         {
-            foreach (UTObject UTObject in utObjects)
+            foreach (UTObject utObject in utObjects)
             {
                 // Refresh copies the current field values into the template variables. Skipping it
                 // would write stale or missing values.
-                UTObject.Refresh(); // refresh before output
-                objectTranslator.TranslateObject(UTObject, outputFile);
+                utObject.Refresh(); // refresh before output
+                objectTranslator.TranslateObject(utObject, outputFile);
             }
         }
 
