@@ -108,7 +108,7 @@ namespace UT2004MapsGenerator
 
                 // Every branch of the switch either assigns the generator or throws, so it is
                 // never null after the switch.
-                MapGenerators.IMapGenerator mapGenerator = null;
+                IMapGenerator mapGenerator = null;
                 switch (inputMapType)
                 {
                     case "maze" :

@@ -95,7 +95,7 @@ namespace UT2004MapsGenerator.UTComponents
         public void GenerateNewName()
         {
             // The first object is named "UTObject0", the next "UTObject1", and so on.
-            name = (("UTObject") + (utObjectCounter++).ToString());
+            name = "UTObject" + utObjectCounter++;
         }
     }
 }

@@ -8,7 +8,7 @@ namespace UT2004MapsGenerator.UTComponents.UTInventory
     /// </summary>
     internal abstract class UTInventoryObject : UT3DObject
     {
-        protected UTComponents.UTStaticMeshInfo staticMesh;
+        protected UTStaticMeshInfo staticMesh;
         public UTStaticMeshInfo StaticMesh
         {
             get

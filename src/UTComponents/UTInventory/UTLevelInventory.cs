@@ -86,12 +86,10 @@ namespace UT2004MapsGenerator.UTComponents.UTInventory
                 // A zero or negative amount adds nothing.
                 for (int j = 0; j < weaponsAmount[i]; j++)
                 {
-                    UTWeaponBase weapon = new UTWeaponBase
+                    inventory.Add(new UTWeaponBase
                     {
                         WeaponClass = (UTWeaponBase.WeaponClasses) i
-                    };
-
-                    inventory.Add(weapon);
+                    });
                 }
             }
 
@@ -100,53 +98,41 @@ namespace UT2004MapsGenerator.UTComponents.UTInventory
             {
                 for (int j = 0; j < ammosAmount[i]; j++)
                 {
-                    UTAmmoPickup ammo = new UTAmmoPickup
+                    inventory.Add(new UTAmmoPickup
                     {
                         AmmoClass = (UTAmmoPickup.AmmoClasses)i
-                    };
-
-                    inventory.Add(ammo);
+                    });
                 }
             }
 
             /* Filling mini health packages into inventory */
             for (int j = 0; j < miniHealthPackAmount; j++)
             {
-                UTMiniHealthPack miniHealthPack = new UTMiniHealthPack();
-
-                inventory.Add(miniHealthPack);
+                inventory.Add(new UTMiniHealthPack());
             }
 
             /* Filling health chargers into inventory */
             for (int j = 0; j < healthChargersAmount; j++)
             {
-                UTHealthCharger healthCharger = new UTHealthCharger();
-
-                inventory.Add(healthCharger);
+                inventory.Add(new UTHealthCharger());
             }
 
             /* Filling super health chargers into inventory */
             for (int j = 0; j < superHealthChargersAmount; j++)
             {
-                UTSuperHealthCharger superHealthCharger = new UTSuperHealthCharger();
-
-                inventory.Add(superHealthCharger);
+                inventory.Add(new UTSuperHealthCharger());
             }
 
             /* Filling shield chargers into inventory */
             for (int j = 0; j < shieldChargersAmount; j++)
             {
-                UTShieldCharger shieldCharger = new UTShieldCharger();
-
-                inventory.Add(shieldCharger);
+                inventory.Add(new UTShieldCharger());
             }
 
             /* Filling adrenaline pickups into inventory */
             for (int j = 0; j < adrenalinePickupAmount; j++)
             {
-                UTAdrenalinePickup adrenalinePickup = new UTAdrenalinePickup();
-
-                inventory.Add(adrenalinePickup);
+                inventory.Add(new UTAdrenalinePickup());
             }
 
             return inventory;

@@ -14,8 +14,8 @@ namespace UT2004MapsGenerator.UTComponents.UTLevel
         };
 
 
-        private UTLevelInfo.GameTypes gameType;
-        public UTLevelInfo.GameTypes GameType
+        private GameTypes gameType;
+        public GameTypes GameType
         {
             get
             {

@@ -1,3 +1,5 @@
+using UT2004MapsGenerator.UTComponents.UTGeometry;
+
 namespace UT2004MapsGenerator.UTComponents.UTNavPoints
 {
     /// <summary>
@@ -5,8 +7,8 @@ namespace UT2004MapsGenerator.UTComponents.UTNavPoints
     /// </summary>
     internal class UTLiftCenter : UTNavigationPoint
     {
-        private UT2004MapsGenerator.UTComponents.UTGeometry.UTMover lift;
-        public UT2004MapsGenerator.UTComponents.UTGeometry.UTMover Lift
+        private UTMover lift;
+        public UTMover Lift
         {
             get
             {
@@ -29,7 +31,7 @@ namespace UT2004MapsGenerator.UTComponents.UTNavPoints
         }
 
 
-        public UTLiftCenter(UT2004MapsGenerator.UTComponents.UTGeometry.UTMover lift)
+        public UTLiftCenter(UTMover lift)
             : base()
         {
             this.lift = lift;
