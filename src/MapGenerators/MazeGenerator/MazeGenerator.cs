@@ -83,8 +83,6 @@ namespace UT2004MapsGenerator.MapGenerators.MazeGenerator
                 new UTStaticMeshInfo("AbaddonHardware.Miscellaneous.ElevatorML1GO", 256, 256, 32);
         }
 
-        #region IMapGenerator Members
-
         public int CellBreadth
         {
             get { return cellBreadth; }
@@ -172,8 +170,6 @@ namespace UT2004MapsGenerator.MapGenerators.MazeGenerator
             set { defaultLight = value; }
         }
 
-        #endregion
-
         private UTLight defaultLight;
 
         /// <summary>
@@ -183,7 +179,7 @@ namespace UT2004MapsGenerator.MapGenerators.MazeGenerator
         private bool[, , ,] isWall;
         private bool[, ,] isPool;
 
-        private System.Random rnd = new Random();
+        private Random rnd = new Random();
 
         private List<Position> freeCells;
         private int numMovers;
